@@ -108,9 +108,7 @@ public class CatcherController : MonoBehaviour {
             mousePos2D.z = -Camera.main.transform.position.z;
 
             Vector3 mousePos3D = Camera.main.ScreenToWorldPoint(mousePos2D);
-            // The cursor's world x drives the height on side edges, so moving horizontally slides
-            // the catcher vertically.
-            transform.position = new Vector3(this.transform.position.x, mousePos3D.x, this.transform.position.z);
+            transform.position = new Vector3(this.transform.position.x, mousePos3D.y, this.transform.position.z);
 
             if (transform.position.y > 6.8)
             {
