@@ -33,7 +33,6 @@ namespace UnityEngine
     {
         public GameObject gameObject;
         public Transform transform => gameObject.transform;
-        public T GetComponent<T>() => gameObject.GetComponent<T>();
         internal Component Clone() => (Component)MemberwiseClone();
     }
 
