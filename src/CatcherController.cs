@@ -46,6 +46,7 @@ public class CatcherController : MonoBehaviour {
             width = 4;
             BlobController.spawnon = false;
             BlobController.sizeincrease = 0;
+            BlobController.timeinterval = 1.3f;
             controlui.SetActive(true);
             resultui.SetActive(true);
         }
@@ -66,7 +67,7 @@ public class CatcherController : MonoBehaviour {
         {
             loc = 2;
             this.transform.position = new Vector3(-9, 0);
-            this.transform.rotation = new Quaternion(0f, 0f, 0f, 0f);
+            this.transform.rotation = new Quaternion(0f, 0f, 0f, 1f);
         }
         if (Input.GetKeyDown(KeyCode.W))
         {
@@ -78,7 +79,7 @@ public class CatcherController : MonoBehaviour {
         {
             loc = 4;
             this.transform.position = new Vector3(9, 0);
-            this.transform.rotation = new Quaternion(0f, 0f, 0f, 0f);
+            this.transform.rotation = new Quaternion(0f, 0f, 0f, 1f);
         }
 
         if(loc == 1 || loc == 3)

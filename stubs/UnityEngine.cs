@@ -58,7 +58,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Component
     {
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.At(time, repeatRate, () => SendMessage(methodName));
+        public void Invoke(string methodName, float time) => Engine.At(time, () => SendMessage(methodName));
 
         public void SendMessage(string methodName, object value = null)
         {
@@ -74,7 +74,7 @@ namespace UnityEngine
 
         public static void Destroy(GameObject obj, float t = 0)
         {
-            if (t > 0) Engine.At(t, 0, () => Destroy(obj)); else Engine.live.Remove(obj);
+            if (t > 0) Engine.At(t, () => Destroy(obj)); else Engine.live.Remove(obj);
         }
     }
 
@@ -115,11 +115,11 @@ namespace UnityEngine
         static int frame;
         public static double time => frame * .02;
         static readonly HashSet<MonoBehaviour> started = new();
-        static readonly List<(double at, float every, Action act)> due = new();
+        static readonly List<(double at, Action act)> due = new();
 
         public static void Reset() { live.Clear(); started.Clear(); due.Clear(); frame = 0; }
 
-        internal static void At(float seconds, float every, Action act) => due.Add((time + seconds, every, act));
+        internal static void At(float seconds, Action act) => due.Add((time + seconds, act));
 
         // One frame of 0.02 s.
         public static void Frame()
@@ -131,7 +131,6 @@ namespace UnityEngine
             foreach (var d in due.Where(d => d.at <= time).ToList())
             {
                 due.Remove(d);
-                if (d.every > 0) due.Add((d.at + d.every, d.every, d.act));
                 d.act();
             }
             Input.down.Clear();

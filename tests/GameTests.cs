@@ -19,6 +19,7 @@ public class GameTests
     GameObject Orb(float x, float y) => MonoBehaviour.Instantiate(game.blob.GetComponent<BlobController>().orb, new Vector3(x, y), new Quaternion());
     Text Score => game.score.GetComponent<Text>();
     Transform Catcher => game.catcher.transform;
+    void Catch(GameObject hit) => game.catcher.GetComponent<CatcherController>().SendMessage("OnCollisionEnter", new Collision { gameObject = hit });
 
     [Fact]
     public void SpaceStartsARoundInWhichTheBlobSpawnsEvery1_3SecondsAfter2()
@@ -29,6 +30,8 @@ public class GameTests
         Run("space");
         Assert.Equal((false, false, 4f), (game.controlui.activeSelf, game.resultui.activeSelf, Catcher.localScale.y));
         Assert.Equal(new[] { 0f, 1, 1, 2 }, Each(() => game.Orbs().Length, "wait 63", "", "wait 64", ""));
+        Catch(Orb(0, 0));
+        Assert.Equal(new[] { 3f }, Each(() => game.Orbs().Length + 29 - int.Parse(Score.text), "wait 130"));
     }
 
     [Fact]
@@ -80,7 +83,7 @@ public class GameTests
         Run("wait 100");
         Assert.DoesNotContain(orb, game.Orbs());
         Assert.Equal(("29", .4f), (Score.text, BlobController.sizeincrease));
-        game.catcher.GetComponent<CatcherController>().SendMessage("OnCollisionEnter", new Collision { gameObject = game.blob });
+        Catch(game.blob);
         Assert.Equal(("29", .4f), (Score.text, BlobController.sizeincrease));
     }
 
@@ -99,6 +102,6 @@ public class GameTests
         AssertRoundOver("lost");
     }
 
-    void AssertRoundOver(string result) => Assert.Equal(("30", 4f, false, 0f, true, true, result), (Score.text, Catcher.localScale.y,
-        BlobController.spawnon, BlobController.sizeincrease, game.controlui.activeSelf, game.resultui.activeSelf, game.resultui.GetComponent<Text>().text));
+    void AssertRoundOver(string result) => Assert.Equal(("30", 4f, false, 0f, 1.3f, true, true, result), (Score.text, Catcher.localScale.y,
+        BlobController.spawnon, BlobController.sizeincrease, BlobController.timeinterval, game.controlui.activeSelf, game.resultui.activeSelf, game.resultui.GetComponent<Text>().text));
 }
