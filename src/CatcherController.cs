@@ -132,8 +132,7 @@ public class CatcherController : MonoBehaviour {
             int newScore = int.Parse(scoreGT.text);
             newScore = newScore - 1;
             this.scoreGT.text = newScore.ToString();
-            // Subtracting -1 adds one second to the interval.
-            BlobController.timeinterval = BlobController.timeinterval - -1.0f;
+            BlobController.timeinterval = BlobController.timeinterval + 1.0f;
             BlobController.sizeincrease = BlobController.sizeincrease + .4f;
         }
     }
