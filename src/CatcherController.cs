@@ -67,7 +67,7 @@ public class CatcherController : MonoBehaviour {
         {
             loc = 2;
             this.transform.position = new Vector3(-9, 0);
-            this.transform.rotation = new Quaternion(0f, 0f, 0f, 1f);
+            this.transform.rotation = Quaternion.identity;
         }
         if (Input.GetKeyDown(KeyCode.W))
         {
@@ -79,7 +79,7 @@ public class CatcherController : MonoBehaviour {
         {
             loc = 4;
             this.transform.position = new Vector3(9, 0);
-            this.transform.rotation = new Quaternion(0f, 0f, 0f, 1f);
+            this.transform.rotation = Quaternion.identity;
         }
 
         if(loc == 1 || loc == 3)

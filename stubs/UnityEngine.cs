@@ -18,6 +18,7 @@ namespace UnityEngine
     {
         public float x, y, z, w;
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+        public static Quaternion identity => new(0, 0, 0, 1);
 
         // Degrees, turned about z, then x, then y.
         public static Quaternion Euler(float x, float y, float z)
@@ -27,7 +28,7 @@ namespace UnityEngine
         }
     }
 
-    public class Transform { public Vector3 position, localScale = new(1, 1, 1); public Quaternion rotation = new(0, 0, 0, 1); }
+    public class Transform { public Vector3 position, localScale = new(1, 1, 1); public Quaternion rotation = Quaternion.identity; }
 
     public class Component
     {

@@ -16,7 +16,7 @@ public class GameTests
 
     void Run(params string[] commands) { foreach (var command in commands) game.Command(command); }
     float[] Each(Func<float> read, params string[] commands) => commands.Select(c => { Run(c); return MathF.Round(read(), 2); }).ToArray();
-    GameObject Orb(float x, float y) => MonoBehaviour.Instantiate(game.blob.GetComponent<BlobController>().orb, new Vector3(x, y), new Quaternion());
+    GameObject Orb(float x, float y) => MonoBehaviour.Instantiate(game.blob.GetComponent<BlobController>().orb, new Vector3(x, y), Quaternion.identity);
     Text Score => game.score.GetComponent<Text>();
     Transform Catcher => game.catcher.transform;
     void Catch(GameObject hit) => game.catcher.GetComponent<CatcherController>().SendMessage("OnCollisionEnter", new Collision { gameObject = hit });
